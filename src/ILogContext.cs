@@ -1,9 +1,6 @@
 namespace Minerex.Financial.Core.Logging
 {
 	/// <summary>
-	/// Summary description for ILogContext.
-	/// </summary>
-	/// <summary>
 	/// The logging context of a thread; it declares no members, so a do-nothing context such as
 	/// DummyLogContext can stand in for it.
 	/// </summary>

@@ -134,7 +134,7 @@ namespace Minerex.Financial.Core.Logging
 
 		public ILogContext Log(Enum eventCode, Category category, Exception exception)
 		{
-			return Write(eventCode, category, exception.ToString());
+			return Write(eventCode, category, exception);
 		}
 
 		public ILogContext Log(Enum eventCode, Category category, string propertyValue)
@@ -213,11 +213,10 @@ namespace Minerex.Financial.Core.Logging
 
 		public void ConditionalClearContext()
 		{
-			if ((_context != null) && _context.Properties.ContainsKey(CoreProperty.UserID.ToString()))
+			if ((_context == null) || !_context.Properties.ContainsKey(CoreProperty.UserID.ToString()))
 			{
-				return;
+				_context = null;
 			}
-			_context = null;
 		}
 
 		public void ConditionalClearContext(string userID, string sessionID)
@@ -261,7 +260,7 @@ namespace Minerex.Financial.Core.Logging
 		/// Writes one record line when PersistenceCheck lets it through: UTC time, message Guid,
 		/// category, event, the context's properties and the text.
 		/// </summary>
-		private ILogContext Write(Enum eventCode, Category category, string text)
+		private ILogContext Write(Enum eventCode, Category category, object text)
 		{
 			LogContextItem context = Current;
 			if (PersistenceCheck(eventCode, category))
