@@ -51,14 +51,19 @@ namespace Minerex.Financial.Core.Logging.Configuration
 				rs.ConformanceLevel = ConformanceLevel.Auto;
 				rs.ValidationType = ValidationType.Schema;
 
-				rs.Schemas.Add(null, GetXsdFromResource());
+				// The schema set reads the whole schema here, so its reader and stream are closed after.
+				using(XmlReader xsd = GetXsdFromResource())
+				{
+					rs.Schemas.Add(null, xsd);
+				}
 
 				// The reader only validates while it is read, so the empty loop below consumes the
 				// whole section to trigger every schema check.
-				XmlReader r = XmlReader.Create(new StringReader(section.OuterXml), rs);
-
-				do { 
-				} while(r.Read());
+				using(XmlReader r = XmlReader.Create(new StringReader(section.OuterXml), rs))
+				{
+					do { 
+					} while(r.Read());
+				}
 			}
 			catch (XmlException x)
 			{
