@@ -69,11 +69,11 @@ namespace Minerex.Financial.Core.Logging.Configuration
 			{
 				// Both XML and schema errors become ConfigurationErrorsException carrying the
 				// section node, so the message can point at the configuration file.
-				throw(new ConfigurationErrorsException(string.Format(Resources.Culture, Resources.ExceptionValidatingConfiguration, x.Message), (Exception)x, section));
+				throw(new ConfigurationErrorsException(string.Format(Resources.Culture, Resources.ExceptionValidatingConfiguration, x.Message), x, section));
 			}
 			catch (XmlSchemaValidationException x)
 			{
-				throw(new ConfigurationErrorsException(string.Format(Resources.Culture, Resources.ExceptionValidatingConfiguration, x.Message), (Exception)x, section));
+				throw(new ConfigurationErrorsException(string.Format(Resources.Culture, Resources.ExceptionValidatingConfiguration, x.Message), x, section));
 			}
 		}
 
@@ -93,7 +93,7 @@ namespace Minerex.Financial.Core.Logging.Configuration
 			}
 			catch(System.InvalidOperationException iox)
 			{
-				throw(new ConfigurationErrorsException(Resources.ExceptionDeserializingConfiguration, (Exception)iox));
+				throw(new ConfigurationErrorsException(Resources.ExceptionDeserializingConfiguration, iox));
 			}
 		}
 		#endregion
@@ -120,15 +120,15 @@ namespace Minerex.Financial.Core.Logging.Configuration
 			}
 			catch(FileLoadException fle)
 			{
-				throw(new ConfigurationErrorsException(string.Format(Resources.Culture, Resources.ExceptionLoadingConfigurationSchema, path), (Exception)fle));
+				throw(new ConfigurationErrorsException(string.Format(Resources.Culture, Resources.ExceptionLoadingConfigurationSchema, path), fle));
 			}
 			catch(FileNotFoundException fnf)
 			{
-				throw(new ConfigurationErrorsException(string.Format(Resources.Culture, Resources.ExceptionLoadingConfigurationSchema, path), (Exception)fnf));
+				throw(new ConfigurationErrorsException(string.Format(Resources.Culture, Resources.ExceptionLoadingConfigurationSchema, path), fnf));
 			}
 			catch(Exception e)
 			{
-				throw(new ConfigurationErrorsException(string.Format(Resources.Culture, Resources.ExceptionLoadingConfigurationSchema, path), (Exception)e));
+				throw(new ConfigurationErrorsException(string.Format(Resources.Culture, Resources.ExceptionLoadingConfigurationSchema, path), e));
 			}
 
 			return(reader);
